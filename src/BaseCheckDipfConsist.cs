@@ -219,7 +219,11 @@ class CheckDipfConsistPIII : CheckDipfConsistency
 		// The check receives nRetVal and nGroupIndex by ref, so both are preset to -1 before the
 		// call.
 		int nRetVal = - 1;
-		dipf.CheckConsistencyAttributes(ref nRetVal, out bWarningOnly, out nErrorTypeAttributes, ref nGroupIndex, out _, out dValue, out dLimit );
+		int nValueArrayIndex = 0;
+		bWarningOnly = false;
+		nErrorTypeAttributes = 0;
+		dValue = dLimit = -1;
+		dipf.CheckConsistencyAttributes(ref nRetVal, ref bWarningOnly, ref nErrorTypeAttributes, ref nGroupIndex, ref nValueArrayIndex, ref dValue, ref dLimit );
 
 		{
 			switch ( dipf.PackageFormType )

@@ -1,5 +1,4 @@
 using SvDipfCom;
-using SvCmCom;
 
 namespace VTCMDLL
 {

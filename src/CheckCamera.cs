@@ -1,5 +1,4 @@
 using System;
-using SvCmCom;
 using SvDipfCom;
 
 namespace VTCMDLL
@@ -70,7 +69,7 @@ namespace VTCMDLL
         /// Counts half-FOV steps needed to cover the component's farthest toleranced edge from the
         /// pickup point, per axis, and multiplies them.
         /// </summary>
-        public long GetNumberOfFOV(ISvDipf dipf, CamParams cam, double dXTol, double dYTol, double dXPickup, double dYPickup)
+        public long GetNumberOfFOV(ISvDipf dipf, CamParams cam, double dXTol, double dYTol, double dXPickup = 0, double dYPickup = 0)
         {
             long nFOVs = 0;
 

@@ -583,6 +583,38 @@ namespace VTCMDLL
             return dReturn;
         }
 
+        // true, if the manip data contain an illumination section of another camera type
+        // (key "manipIllum" followed by the numeric camera type, as in getMaxIlluminationVal)
+        public bool containsModelsOfDifferentCamesystemsCompared(CamParams cam)
+        {
+            bool bReturn = false;
+            if (isEmpty())
+                return false;
+
+            try
+            {
+                foreach (XmlNode curMS in m_elemManipSections)
+                {
+                    XmlAttribute sobRef = (XmlAttribute)curMS.Attributes.GetNamedItem("SobRef");
+                    if (sobRef != null && sobRef.Value.StartsWith("manipIllum"))
+                    {
+                        int nCamType = Convert.ToInt32(sobRef.Value.Substring("manipIllum".Length));
+                        if (nCamType != (int)cam.camType)
+                        {
+                            bReturn = true;
+                            break;
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                bReturn = false;
+            }
+
+            return bReturn;
+        }
+
         /// <summary>
         /// True when any toolbox parameter block contains a Pin1Inspection element; its settings
         /// are not examined.

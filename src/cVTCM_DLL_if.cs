@@ -150,7 +150,8 @@ namespace VTCMDLL
         HW_DUAL_827C_i3,
         HW_DUAL_427D_i3,
         HW_DUAL_APB402A_CELERON,
-        HW_QUAD_427D_i7
+        HW_QUAD_427D_i7,
+        HW_QUAD_APB402A_PENTIUMM
     }
 
     /// <summary>
@@ -228,6 +229,11 @@ namespace VTCMDLL
         PCVISION_V562,
         PCVISION_V571,
         PCVISION_V572,
-        PCVISION_V600
+        PCVISION_V600,
+        VC_DOUBLE_CELERON_EQ_CP20,
+        VC_FEEDER_3SLOT,
+        PCVISION_V330 = PCVISION_V331,
+        PCVISION_V422 = PCVISION_V431,
+        PCVISION_V430 = PCVISION_V431
     }
 }
