@@ -216,8 +216,8 @@ class CheckDipfConsistPIII : CheckDipfConsistency
 		dipf.SetDipfRules(strRules);
 
 		nGroupIndex = -1;
-		// The check receives nRetVal and nGroupIndex by ref, so both are preset to -1 before the
-		// call.
+		// The check receives every argument by ref, so all of them are preset before the call;
+		// nRetVal and nGroupIndex with -1.
 		int nRetVal = - 1;
 		int nValueArrayIndex = 0;
 		bWarningOnly = false;
