@@ -249,7 +249,7 @@ namespace VTCMDLL
             
             // The algorithm time is kept in the range 0.003..1 s before hardware scaling. Example:
             // a sum of 1.4 s becomes 1.0 s.
-            if (measureTime < 0)
+            if (measureTime < 0.003)
             {
                 measureTime = 0.003;
             }

@@ -164,11 +164,18 @@ namespace VTCMDLL
         }
 
         /// <summary>
-        /// Dereferences both arguments without a null test, so comparing against null throws
-        /// instead of returning false.
+        /// Two null references are equal; null and an instance are not.
         /// </summary>
         public static bool operator ==(CamParams p1, CamParams p2)
         {
+            if (System.Object.ReferenceEquals(p1, p2))
+            {
+                return true;
+            }
+            if (System.Object.ReferenceEquals(p1, null) || System.Object.ReferenceEquals(p2, null))
+            {
+                return false;
+            }
             if (p1.camType != p2.camType)
             {
                 return false;

@@ -558,10 +558,10 @@ namespace VTCMDLL
                                 double dCurIllum = -1;
                                 try
                                 {
-                                    // Unlike the other parsers here, this uses the current
-                                    // culture; an entry that fails to parse counts as -1 and
+                                    // Like the other parsers here, this uses the fixed en-US
+                                    // format; an entry that fails to parse counts as -1 and
                                     // cannot raise the maximum.
-                                    dCurIllum = Convert.ToDouble(split);
+                                    dCurIllum = Convert.ToDouble(split, m_nfi);
                                 }
                                 catch (Exception)
                                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using VTCMDLL;
@@ -112,6 +113,19 @@ namespace VTCMDLL.Tests
             // the Pin1 illumination takes a second image: two flashes and one more read-out
             double dTime = m_vtcm.GetWaitingTime2(Component(strDipf, 48, PIN1_MANIP), CamType.CT_BE_CP20P_STD_48, VisionConfig.PCVISION_V600, MeasurementMode.MM_POSITION, 0.1, 0.1);
             Assert.Equal(2 * 0.001 + INPUT_CHIP_2X1_CP20P, dTime, EPS);
+
+            // the GIB flash grows only above illumination 50: 40.5 stays 40.5 on a German machine
+            CultureInfo cultureBefore = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string strIllum = "<Manip SobRef=\"manipIllum54\"><Illum>{40.5,20}</Illum></Manip>";
+                Assert.Equal(0.003, m_vtcm.GetWaitingTime2(Component(strDipf, 54, strIllum), CamType.CT_PCB_GIB_1MPIX_54, VisionConfig.PCVISION_V600, MeasurementMode.MM_POSITION, 0.1, 0.1), EPS);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = cultureBefore;
+            }
         }
 
         [Fact]
