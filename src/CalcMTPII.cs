@@ -1,14 +1,13 @@
 namespace VTCMDLL
 {
     using SvDipfCom;
-    using System.Runtime.CompilerServices;
 
     internal class CalcMTPII : CalcMeasureTime
     {
         public override double calcImageInputTime(ISvDipf dipf, ManipDataInfo manipInfo, CamParams cam, double dXTol, double dYTol, out double dMinImgInputTime)
         {
             // Minimum capture time is still set to 10 ms even though no estimate is given.
-            dMinImgInputTime = 0.010000000000000001;
+            dMinImgInputTime = 0.01;
             // -1 signals that no capture time estimate is available.
             return -1.0;
         }

@@ -1,7 +1,6 @@
 namespace VTCMDLL
 {
     using SvDipfCom;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Base for per-station timing estimators; each subclass supplies capture, measurement and
