@@ -76,12 +76,12 @@ namespace VTCMDLL
 					return measureTime;
 				}
 			}
-			double dAlgoTimePCBInspect1 = 0d;
+			double dAlgoTimePCBInspect = 0d;
 			if (dipf.PackageFormType==SvDipfPackageFormType.SV_DPT_LP_PCB_INSPECT)
 			{
 				// PCB inspection always returns here, with 0.5 s when no valid model exists.
-				calcAlgoTimePCBInspect(dipf, manipInfo, cam,  dXTol, dYTol, dAngleTol, out dAlgoTimePCBInspect1);
-				measureTime = dAlgoTimePCBInspect1;
+				calcAlgoTimePCBInspect(dipf, manipInfo, cam,  dXTol, dYTol, dAngleTol, out dAlgoTimePCBInspect);
+				measureTime = dAlgoTimePCBInspect;
 				return measureTime;
 			}
 
@@ -175,9 +175,9 @@ namespace VTCMDLL
 					break;					
 
 				default: 
-					CalcMTException ex1 = new CalcMTException();
-					ex1.m_strInfo = "No measure time data available for this camera!";
-					throw ex1;
+					CalcMTException ex = new CalcMTException();
+					ex.m_strInfo = "No measure time data available for this camera!";
+					throw ex;
 			}
 
 			// The coplanarity cases returned above, so the check here only matters for other
@@ -683,9 +683,9 @@ namespace VTCMDLL
                 //for nFOVs > some n (weil hier BCAs zum Teil noch wiederverwendet werden) gilt
                 //gut <= n: 0.18,
                 if (nFOVCount <= 16)
-                    dAlgoTimeInSec = (double)nFOVCount * 0.18; 
+                    dAlgoTimeInSec = nFOVCount * 0.18; 
                 else
-                    dAlgoTimeInSec = (double)nFOVCount * 0.1;
+                    dAlgoTimeInSec = nFOVCount * 0.1;
                 //siehe JIRA P4-650
                 dAlgoTimeInSec += 0.15;
             }
@@ -781,7 +781,7 @@ namespace VTCMDLL
                     {//approx approach
                         // Tolerances are converted to pixels above, so the search space is angle
                         // times X times Y in pixels, weighted per 10000 model points.
-                        dAlgoTimeInSec = (30.0 + 1.8E-04 * dAngleTol * dXTol * dYTol) * (double)nModelPoints_level0 / 10000.0/1000.0; //macht
+                        dAlgoTimeInSec = (30.0 + 1.8E-04 * dAngleTol * dXTol * dYTol) * nModelPoints_level0 / 10000.0/1000.0; //macht
                                                                                                                                        //zumindest für feine Strukturgrößen Sinn
 
                         if (!varTilingCoarseSearch)
@@ -1867,7 +1867,7 @@ namespace VTCMDLL
               dBinningFactor = calcBinningFactor(dipf, manipInfo, cam);
               // PCB inspection and the LP lid and wafer packages read the full FOV height, rounded
               // to whole pixels.
-              ROIHeight = (long) Convert.ToInt32(Math.Round(cam.fovY / cam.resY));
+              ROIHeight = Convert.ToInt32(Math.Round(cam.fovY / cam.resY));
           }
           else
           {
@@ -1875,7 +1875,7 @@ namespace VTCMDLL
                     (dipf.PackageFormType == SvDipfPackageFormType.SV_DPT_LP_P2_LID) ||
                         (dipf.PackageFormType == SvDipfPackageFormType.SV_DPT_LP_WAFER_MAP)))
               {
-                  ROIHeight = (long)Convert.ToInt32(Math.Round(cam.fovY / cam.resY));
+                  ROIHeight = Convert.ToInt32(Math.Round(cam.fovY / cam.resY));
               }
               else
               {
@@ -1899,12 +1899,11 @@ namespace VTCMDLL
 		  nettoTimeROIWidth = 0.0;
 		  dExposureTimeInS = 1.0;
 
-		  long nProfilTypNettoUsedPara = nProfilTypNettoUsed;
 		  // Each read-out profile models one sensor timing. All of them clamp a ROI that is
 		  // non-positive or too large to the sensor maximum, so a ROIHeight of -1 (stereo) always
 		  // means the full height. Example for profile 0, ROIHeight 200, binning 1: 0.0002 +
 		  // (200*26.949 + 294*4.48)/1e6 = 0.006907 s.
-		  switch(nProfilTypNettoUsedPara)
+		  switch(nProfilTypNettoUsed)
 		  {
 			case 0:
 				ROIHeightMax = 494;
@@ -1943,7 +1942,7 @@ namespace VTCMDLL
 				// The line time is at least 1000/2 + overhead clock cycles, and at least 140 +
 				// 346*binning cycles, at 48 MHz. Example: width 1940, binning 1: (1940/2 +
 				// 450)/48e6 = 29.6 us per line.
-				dExposureTimeInS = 1.0/48000000.0*Math.Max((Math.Max(((double)ROIWidth)/dBinningFactor,1000)/2+nettoTimeExposureOverhead),140+346*dBinningFactor);
+				dExposureTimeInS = 1.0/48000000.0*Math.Max((Math.Max(ROIWidth/dBinningFactor,1000)/2+nettoTimeExposureOverhead),140+346*dBinningFactor);
 				nettoTimeROIHeight = (ROIHeight/dBinningFactor+26)*dExposureTimeInS; // Belichtungszeit + Mehrzeitenüberhang + VB
 				dNettoTimeInSec+=Math.Max(nettoTimeROIHeight,nettoTimeROIWidth);
 				break;
@@ -1965,7 +1964,7 @@ namespace VTCMDLL
 					dBinningFactor       = 1;
 					nettoTimeExposureOverhead  =776.0;
 			    }
-				dExposureTimeInS = 1.0/48000000.0*Math.Max((Math.Max(((double)ROIWidth)/dBinningFactor,1000)/2+nettoTimeExposureOverhead),140+346*dBinningFactor*2);
+				dExposureTimeInS = 1.0/48000000.0*Math.Max((Math.Max(ROIWidth/dBinningFactor,1000)/2+nettoTimeExposureOverhead),140+346*dBinningFactor*2);
 				nettoTimeROIHeight = (ROIHeight/dBinningFactor+26)*dExposureTimeInS; // Belichtungszeit + Mehrzeitenüberhang + VB
 				dNettoTimeInSec+=Math.Max(nettoTimeROIHeight,nettoTimeROIWidth);
 				break;
