@@ -400,16 +400,14 @@ namespace VTCMDLL
                     // checking that it names a defined CamType.
                     newCamParams.camType = (CamType)Convert.ToInt32(strAttr);
 
-                    XmlElement elemProps = null;
-                    elemProps = (XmlElement)elemCamera["Properties"];
+                    XmlElement elemProps = elemCamera["Properties"];
                     if (elemProps == null)
                     {
                         return false;
                     }
 
                     // FOV
-                    XmlElement elemFOV = null;
-                    elemFOV = (XmlElement)elemProps["FOV"];
+                    XmlElement elemFOV = elemProps["FOV"];
                     if (elemFOV == null)
                     {
                         return false;
@@ -433,8 +431,7 @@ namespace VTCMDLL
                     }
                     newCamParams.fovY = Convert.ToDouble(strAttr, provider);
                     // Resolution
-                    XmlElement elemRes = null;
-                    elemRes = (XmlElement)elemProps["Resolution"];
+                    XmlElement elemRes = elemProps["Resolution"];
                     if (elemRes == null)
                     {
                         return false;
@@ -458,7 +455,7 @@ namespace VTCMDLL
                     }
                     newCamParams.resY = Convert.ToDouble(strAttr, provider);
                     // FeatureSize
-                    elemRes = (XmlElement)elemProps["FeatureSizeStereo"];
+                    elemRes = elemProps["FeatureSizeStereo"];
                     if (elemRes != null)
                     {
                         if (elemRes.HasAttribute("Min"))
@@ -469,8 +466,7 @@ namespace VTCMDLL
                     }
 
                     // camera specific rules (use attribute here)
-                    XmlElement elemRules = null;
-                    elemRules = (XmlElement)elemCamera["Rules"];
+                    XmlElement elemRules = elemCamera["Rules"];
                     if (elemRules == null)
                     {
                         return false;
