@@ -497,9 +497,9 @@ namespace VTCMDLL
                             (nInconsistentTolerance == 442)
                             )
                             {
-                                // Bit 0x20 of the tolerance result decides the direction: set
-                                // means too big, clear means too small.
-                                if ((nToleranceCheckRes & 0x20) > 0)
+                                // The CHECK_CONSISTENCY_VALUE_MAX bit of the tolerance result
+                                // decides the direction: set means too big, clear means too small.
+                                if ((nToleranceCheckRes & (int)CheckConsistencyAttributes.CHECK_CONSISTENCY_VALUE_MAX) > 0)
                                     ret = CameraCheckRes.CAMERA_CHECK_ERROR_EXTENT_TOO_BIG;
                                 else
                                     ret = CameraCheckRes.CAMERA_CHECK_ERROR_EXTENT_TOO_SMALL;
@@ -508,7 +508,7 @@ namespace VTCMDLL
                                  (nInconsistentTolerance == 454) ||
                                  (nInconsistentTolerance == 455))
                         {
-                            if ((nToleranceCheckRes & 0x20) > 0)
+                            if ((nToleranceCheckRes & (int)CheckConsistencyAttributes.CHECK_CONSISTENCY_VALUE_MAX) > 0)
                                 ret = CameraCheckRes.CAMERA_CHECK_ERROR_DIPF_NOT_CONSISTENT;
                             else
                                 ret = CameraCheckRes.CAMERA_CHECK_ERROR_PITCH_TOO_SMALL;
@@ -524,7 +524,7 @@ namespace VTCMDLL
                                  (nInconsistentTolerance == 552) ||
                                  (nInconsistentTolerance == 553))
                         {
-                            if ((nToleranceCheckRes & 0x20) > 0)
+                            if ((nToleranceCheckRes & (int)CheckConsistencyAttributes.CHECK_CONSISTENCY_VALUE_MAX) > 0)
                                 ret = CameraCheckRes.CAMERA_CHECK_ERROR_STRUCTURE_TOO_BIG;
                             else
                                 ret = CameraCheckRes.CAMERA_CHECK_ERROR_STRUCTURE_TOO_SMALL;
@@ -537,7 +537,7 @@ namespace VTCMDLL
                                  (nInconsistentTolerance == 495) ||
                                  (nInconsistentTolerance == 498))
                         {
-                            if ((nToleranceCheckRes & 0x20) > 0)
+                            if ((nToleranceCheckRes & (int)CheckConsistencyAttributes.CHECK_CONSISTENCY_VALUE_MAX) > 0)
                                 ret = CameraCheckRes.CAMERA_CHECK_ERROR_EXTENT_TOO_BIG;
                             else
                                 ret = CameraCheckRes.CAMERA_CHECK_ERROR_EXTENT_TOO_SMALL;

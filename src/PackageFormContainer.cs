@@ -95,14 +95,14 @@ namespace VTCMDLL
             }
         }
         /// <summary>
-        /// Camera type 0 leaves manipInfo as it is; an unknown type keeps the caller's object, or
-        /// gives an empty one when it was null, so callers get a ManipDataInfo for every non-zero
+        /// CT_UNDEFINED leaves manipInfo as it is; an unknown type keeps the caller's object, or
+        /// gives an empty one when it was null, so callers get a ManipDataInfo for every other
         /// type.
         /// </summary>
         public void getDipfAndManip(CamType eCamType, ref SvDipfCom.ISvDipf dipf, ref ManipDataInfo manipInfo)
         {
             dipf = m_dipf;
-            if ((int)eCamType != 0)
+            if (eCamType != CamType.CT_UNDEFINED)
             {
                 ManipDataInfo outManip = null;
                 if (m_mapManipSections.TryGetValue(
