@@ -184,10 +184,10 @@ namespace VTCMDLL
                 m_CamParams = new CamParams();
                 // The feature rules and the sensor data both come from the embedded resource
                 // "VTCMDLL.SensorData" in this assembly.
-                ResourceManager m_Manager = new ResourceManager("VTCMDLL.SensorData", Assembly.GetExecutingAssembly());
+                ResourceManager resManager = new ResourceManager("VTCMDLL.SensorData", Assembly.GetExecutingAssembly());
                 //first read feature rules to xml file - these will be available all the time!
                 XmlDocument xmlDoc = new XmlDocument();
-                xmlDoc.LoadXml(m_Manager.GetString("FeatureRules"));
+                xmlDoc.LoadXml(resManager.GetString("FeatureRules"));
                 XmlNodeList FeatureDocList = xmlDoc.GetElementsByTagName("Features");
                 // Only the inner XML of the first node is kept. This string is later passed to
                 // every consistency check and minimum-version check.
@@ -199,7 +199,7 @@ namespace VTCMDLL
                 }
 
                 //get a "copy" of the sensor data to id object and pass the reference 
-                string xmlDataMemory = m_Manager.GetString("Sensordata");
+                string xmlDataMemory = resManager.GetString("Sensordata");
                 m_SensorData = new CamParamManager();
                 // The parsed rules node is handed over together with the raw sensor data string. A
                 // false result is logged, and later getCamParams calls can then fail per camera
