@@ -179,8 +179,8 @@ class CheckDipfConsistPIII : CheckDipfConsistency
 	/// </summary>
 	public static bool isDipfMMInspection(SvDipfCom.ISvDipf dipf)
 	{
-		long bMM = ( (long)dipf.MeasurementDepth & 2L );
-		if(bMM == 0) return false;
+		long nMM = ( dipf.MeasurementDepth & 2L );
+		if(nMM == 0) return false;
 		else return true;
 	} // end of isDipfMMInspection
 
@@ -203,7 +203,7 @@ class CheckDipfConsistPIII : CheckDipfConsistency
 		if(dipf.PackageFormType == SvDipfCom.SvDipfPackageFormType.SVVDFPT_BARCODE)
 		{
 			// barcodes required this 
-			if((int)eVisConfig < (int)VisionConfig.PCVISION_V431)
+			if(eVisConfig < VisionConfig.PCVISION_V431)
 			{
 				// This comparison relies on VisionConfig values being ordered by version. Barcode
 				// packages are checked against at least PCVISION_V431, even when an older

@@ -935,7 +935,7 @@ namespace VTCMDLL
                 }
             }
 
-            return CameraCheckRes.CAMERA_CHECK_OK; ;
+            return CameraCheckRes.CAMERA_CHECK_OK;
         }
 
         /// <summary>
